@@ -59,7 +59,8 @@ public static class Engine {
 	// Start once for each behaviour before its first Update (copies made during a Start included),
 	// then Update for every active behaviour.
 	public static void Frame () {
-		for (var fresh = Active ().Where (started.Add).ToList (); fresh.Count > 0; fresh = Active ().Where (started.Add).ToList ()) {
+		List<MonoBehaviour> fresh;
+		while ((fresh = Active ().Where (started.Add).ToList ()).Count > 0) {
 			fresh.ForEach (b => Call (b, "Start"));
 		}
 		Active ().ForEach (b => Call (b, "Update"));
