@@ -43,7 +43,7 @@ public class push : MonoBehaviour {
 			red = true;
 		}
 		// меняем соседние
-		change_state (transform.gameObject.name.ToString());
+		change_state (transform.gameObject.name);
 		// звук нажатия на кнопку
 		if (PlayerPrefs.GetString ("SOUND") == "ON") {
 			GetComponent<AudioSource> ().PlayOneShot (push_snd);	
@@ -120,7 +120,7 @@ public class push : MonoBehaviour {
 
 			// A lower score is better. A stored 0 never beats a real score here, so the check
 			// below handles the first win instead.
-			if (System.Convert.ToInt32 (GameObject.Find ("Camera").GetComponent<generate> ().score) < System.Convert.ToInt32 (PlayerPrefs.GetString ("RECORD_" + GameObject.Find ("Camera").GetComponent<generate> ().grid_x.ToString()))) {
+			if (GameObject.Find ("Camera").GetComponent<generate> ().score < System.Convert.ToInt32 (PlayerPrefs.GetString ("RECORD_" + GameObject.Find ("Camera").GetComponent<generate> ().grid_x.ToString()))) {
 				PlayerPrefs.SetString ("RECORD_" + GameObject.Find ("Camera").GetComponent<generate> ().grid_x.ToString(), GameObject.Find ("Camera").GetComponent<generate> ().score.ToString ());
 				new_rec.SetActive (true);
 			}
