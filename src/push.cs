@@ -78,13 +78,11 @@ public class push : MonoBehaviour {
 		// Edge tiles skip the neighbours that fall outside the grid. Every Find here expects a
 		// tile with that name to exist.
 		if (x != 0) {
-			int xz = x - 1;				
-			GameObject.Find(xz.ToString()+y.ToString()).GetComponent<push>().revers ();
+			GameObject.Find((x-1).ToString()+y.ToString()).GetComponent<push>().revers ();
 		}
 
 		if (x != GameObject.Find ("Camera").GetComponent<generate> ().grid_x - 1) {
-			int xx = x + 1;					
-			GameObject.Find(xx.ToString()+y.ToString()).GetComponent<push>().revers ();
+			GameObject.Find((x+1).ToString()+y.ToString()).GetComponent<push>().revers ();
 		}
 
 		if (y != 0) {
