@@ -101,14 +101,14 @@ public class push : MonoBehaviour {
 	/// Counts red tiles across the whole grid. The win branch runs only when that count is zero.
 	/// </summary>
 	private void Check_result () {
-		int normal_count = 0;
+		int red_count = 0;
 		// выставляем все позиции у блоков для проверки следующего уровня
 		for (int x = 0; x < GameObject.Find ("Camera").GetComponent<generate> ().grid_x; x++) {
 			for (int y = 0; y < GameObject.Find ("Camera").GetComponent<generate> ().grid_y; y++) {
-				normal_count += System.Convert.ToInt32 (GameObject.Find(x.ToString()+y.ToString()).GetComponent<push>().red);				
+				red_count += System.Convert.ToInt32 (GameObject.Find(x.ToString()+y.ToString()).GetComponent<push>().red);				
 			}
 		}
-		if (normal_count == 0) {
+		if (red_count == 0) {
 			itog_panel.SetActive (true);
 			if (PlayerPrefs.GetString ("SOUND") == "ON") {
 				GetComponent<AudioSource> ().PlayOneShot (tada);	
